@@ -1,6 +1,12 @@
 using System;
 using System.Linq;
 
+[assembly: global::System.Data.Objects.DataClasses.EdmSchemaAttribute()]
+
+[assembly: global::System.Data.Objects.DataClasses.EdmRelationshipAttribute("MessageDispatcherDAL", "MessageStatusMessage", "MessageStatus", global::System.Data.Metadata.Edm.RelationshipMultiplicity.One, typeof(MessageDispatcherDAL.MessageStatus), "Message", global::System.Data.Metadata.Edm.RelationshipMultiplicity.Many, typeof(MessageDispatcherDAL.Message))]
+[assembly: global::System.Data.Objects.DataClasses.EdmRelationshipAttribute("MessageDispatcherDAL", "MessageTypeMessage", "MessageType", global::System.Data.Metadata.Edm.RelationshipMultiplicity.One, typeof(MessageDispatcherDAL.MessageType), "Message", global::System.Data.Metadata.Edm.RelationshipMultiplicity.Many, typeof(MessageDispatcherDAL.Message))]
+[assembly: global::System.Data.Objects.DataClasses.EdmRelationshipAttribute("MessageDispatcherDAL", "MessageBodyTypeMessage", "MessageBodyType", global::System.Data.Metadata.Edm.RelationshipMultiplicity.One, typeof(MessageDispatcherDAL.MessageBodyType), "Message", global::System.Data.Metadata.Edm.RelationshipMultiplicity.Many, typeof(MessageDispatcherDAL.Message))]
+
 namespace MessageDispatcherDAL {
 
 /////----------------------------------------------------------------------------------------------------

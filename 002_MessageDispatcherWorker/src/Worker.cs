@@ -133,7 +133,7 @@ namespace MessageDispatcherWorker
 					catch (MessageDispatcherWorkerException l_exception_)
 					{
 						l_message_.ProcessResultMessage = "ERROR: " + l_exception_.Message;
-						l_message_.NumberOfFailures = l_message_.NumberOfFailures + 1;
+						l_message_.NumberOfFailures = (short)(l_message_.NumberOfFailures + 1);
 						// With a limit of 3, the third failure moves the message to ERROR, after
 						// which the query never selects it again.
 						if (l_message_.NumberOfFailures >= l_iMaximumNumberOfFailures)
