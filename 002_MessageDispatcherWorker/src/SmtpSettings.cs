@@ -2,7 +2,7 @@ namespace MessageDispatcherWorker
 {
 	/// <summary>
 	/// Values are read once at construction; a missing key leaves the property null rather than
-	/// failing.
+	/// failing, and turns EnableSsl on.
 	/// </summary>
 	class SmtpSettings
 	{
@@ -18,6 +18,10 @@ namespace MessageDispatcherWorker
 		{
 			set; get;
 		}
+		public	bool	EnableSsl
+		{
+			set; get;
+		}
 
 		#region Constructors
 
@@ -26,6 +30,7 @@ namespace MessageDispatcherWorker
 			Server = System.Configuration.ConfigurationManager.AppSettings["MessageDispatcherWindowsService.Smtp.Server"];
 			Username = System.Configuration.ConfigurationManager.AppSettings["MessageDispatcherWindowsService.Smtp.Username"];
 			Password = System.Configuration.ConfigurationManager.AppSettings["MessageDispatcherWindowsService.Smtp.Password"];
+			EnableSsl = System.Configuration.ConfigurationManager.AppSettings["MessageDispatcherWindowsService.Smtp.EnableSsl"] != "false";
 		}
 
 		#endregion Constructors

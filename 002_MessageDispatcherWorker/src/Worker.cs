@@ -27,10 +27,8 @@ namespace MessageDispatcherWorker
 
 		public Worker()
 		{
-			// The sleep interval is read from the MaximumNumberOfFailuresBeforeError key, so the
-			// same number sets both the pause in seconds and the failure limit; a value of 5 gives
-			// a 5000 ms sleep.
-			int	m_iNumberOfSeconds_ = int.Parse(ConfigurationManager.AppSettings["MessageDispatcherWindowsService.MaximumNumberOfFailuresBeforeError"]);
+			// A value of 5 gives a 5000 ms sleep.
+			int	m_iNumberOfSeconds_ = int.Parse(ConfigurationManager.AppSettings["MessageDispatcherWindowsService.MainThreadSleepInSeconds"]);
 
 			_mainThreadSleepMilliSeconds = m_iNumberOfSeconds_ * 1000;
 			_parameters = new MessageDispatcherParameters();
@@ -42,13 +40,14 @@ namespace MessageDispatcherWorker
 
 		/// <summary>
 		/// Loop sleeps first, then checks the stop flag, so the first batch runs one full interval
-		/// after start and Stop takes effect only after the current sleep and batch end.
+		/// after start and Stop takes effect only after the current sleep and batch end. A batch
+		/// that throws is dropped, and the next one runs after the next sleep.
 		/// </summary>
 		public void MainThreadTask()
 		{
-			try
+			while(true)
 			{
-				while(true)
+				try
 				{
 					Thread.Sleep(_mainThreadSleepMilliSeconds);
 					Monitor.Enter(_lockObject);
@@ -61,9 +60,9 @@ namespace MessageDispatcherWorker
 
 					ProcessMessages();
 				}
-			}
-			catch(Exception)
-			{
+				catch(Exception)
+				{
+				}
 			}
 		}
 
@@ -125,12 +124,12 @@ namespace MessageDispatcherWorker
 							SendEmail(l_message_);
 						else if (l_message_.MessageType.Code == "sms")
 							SendSms(l_message_);
-						// Only MessageDispatcherWorkerException is caught; any other exception
-						// escapes, skips SaveChanges and drops every status change of the batch.
+						// Any exception fails only this message, so SaveChanges still runs for the
+						// batch.
 						l_message_.MessageStatus = l_dcMessageStatus_["SENT"];
 						l_message_.DateTimeOfUpdate = DateTime.Now;
 					}
-					catch (MessageDispatcherWorkerException l_exception_)
+					catch (Exception l_exception_)
 					{
 						l_message_.ProcessResultMessage = "ERROR: " + l_exception_.Message;
 						l_message_.NumberOfFailures = (short)(l_message_.NumberOfFailures + 1);
@@ -292,7 +291,7 @@ namespace MessageDispatcherWorker
 				// Send message
 				// ------------
 				SmtpClient m_scSmtpServer_ = new SmtpClient(smtpServer);
-				m_scSmtpServer_.EnableSsl = false;
+				m_scSmtpServer_.EnableSsl = _smtpSettings.EnableSsl;
 
 				try
 				{
@@ -318,6 +317,8 @@ namespace MessageDispatcherWorker
 				}
 				finally
 				{
+					message.Dispose();
+					m_scSmtpServer_.Dispose();
 					m_scSmtpServer_ = null;
 				}
 

@@ -1,4 +1,5 @@
 using System;
+using System.IO;
 using System.Linq;
 using System.Threading;
 using MessageDispatcherDAL;
@@ -44,7 +45,15 @@ namespace MessageDispatcher.Tests
 			Host	l_host = new Host();
 
 			Message.CreateEmailMessage("from@example.com", "to@example.com", null, null, "Queued subject", "Queued body", false);
+			// The first batch finds an empty database, made by its own connection, and throws; the
+			// next one sends.
+			File.Move("MessageDispatcher.db", "Queued.db");
 			l_host.Start();
+			for (int l_iTry = 0; l_iTry < 100 && !File.Exists("MessageDispatcher.db"); l_iTry++)
+				Thread.Sleep(100);
+			Thread.Sleep(500);
+			File.Delete("MessageDispatcher.db");
+			File.Move("Queued.db", "MessageDispatcher.db");
 
 			Assert.Contains("Subject: Queued subject", _smtpServer.WaitFor("END MESSAGE", 1));
 			// The thread ends after its current sleep, which is 3 seconds in the settings.

@@ -1,4 +1,5 @@
 using System;
+using System.IO;
 using System.Linq;
 using MessageDispatcherDAL;
 using MessageDispatcherWorker;
@@ -26,6 +27,10 @@ namespace MessageDispatcher.Tests
 		{
 			Message.CreateEmailMessage("from@example.com", "to1@example.com;to2@example.com", "cc1@example.com;cc2@example.com", "bcc1@example.com", "Plain subject", "Plain body", false);
 			Message.CreateEmailMessage("from@example.com", "to3@example.com;", null, "bcc2@example.com;bcc3@example.com", "Grüße", "<p>Html body</p>", true);
+			// A third email whose body type row is missing fails alone.
+			Message.CreateEmailMessage("from@example.com", "to4@example.com", null, null, "No body type", "Body", false);
+			using (MessageDispatcherDALContainer l_container = new MessageDispatcherDALContainer())
+				l_container.ExecuteStoreCommand("UPDATE Messages SET MessageBodyType_Id = 9 WHERE Id = 3");
 
 			new Worker().ProcessMessages();
 
@@ -39,7 +44,30 @@ namespace MessageDispatcher.Tests
 			Assert.Contains("Content-Type: text/html", l_strReceived);
 			Assert.Contains("<p>Html body</p>", l_strReceived);
 			using (MessageDispatcherDALContainer l_container = new MessageDispatcherDALContainer())
-				Assert.Equal(new[] { "SENT", "SENT" }, l_container.Messages.Select(m => m.MessageStatus.Code).ToArray());
+				Assert.Equal(new[] { "SENT", "SENT", "FAILED" }, l_container.Messages.OrderBy(m => m.Id).Select(m => m.MessageStatus.Code).ToArray());
+		}
+
+		[Fact]
+		public void WithSslOnTheWorkerSendsNothingToAServerWithoutStartTls()
+		{
+			AppDomainSetup	l_setup = new AppDomainSetup();
+
+			Message.CreateEmailMessage("from@example.com", "to@example.com", null, null, "Subject", "Body", false);
+			// The tests' settings with SSL on, read by a Worker in a domain of its own.
+			l_setup.ApplicationBase = AppDomain.CurrentDomain.BaseDirectory;
+			l_setup.ConfigurationFile = Path.GetFullPath("Ssl.config");
+			File.WriteAllText(l_setup.ConfigurationFile, File.ReadAllText(AppDomain.CurrentDomain.SetupInformation.ConfigurationFile).Replace("EnableSsl\" value=\"false", "EnableSsl\" value=\"true"));
+			AppDomain	l_domain = AppDomain.CreateDomain("Ssl", null, l_setup);
+			l_domain.DoCallBack(ProcessMessages);
+			AppDomain.Unload(l_domain);
+
+			using (MessageDispatcherDALContainer l_container = new MessageDispatcherDALContainer())
+				Assert.Contains("Server does not support secure connections", l_container.Messages.Single().ProcessResultMessage);
+		}
+
+		private static void ProcessMessages()
+		{
+			new Worker().ProcessMessages();
 		}
 	}
 }
