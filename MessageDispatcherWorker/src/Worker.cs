@@ -111,7 +111,7 @@ namespace MessageDispatcherWorker
 					.Where(m => m.MessageStatus.Code == "NEW" || m.MessageStatus.Code == "FAILED" && m.DateTimeOfUpdate < l_latestDateOfUpdate);
 				// Count runs a separate query before enumeration; the two counters are not read
 				// afterwards.
-				int	m_iTotalNumberOfMessagesToProcess_ = (int)l_lMessageToSend_.Count<Message>();
+				int	m_iTotalNumberOfMessagesToProcess_ = l_lMessageToSend_.Count<Message>();
 				int m_iTotalNumberOfMessagesProcessed_ = 0;
 				foreach (Message l_message_ in l_lMessageToSend_)
 				{
