@@ -147,34 +147,34 @@ namespace MessageDispatcherWorker
 				m_dbContext_.SaveChanges();
 			}
 		}
-		private	void	SendEmail(Message i_lMessageToSend)
+		private	void	SendEmail(Message i_messageToSend)
 		{
-			string	l_strErrorDesccription;
+			string	l_strErrorDescription;
 			bool	l_bSuccess;
 
 			l_bSuccess = SendMessageBySMTP(
 				_smtpSettings.Server,
 				_smtpSettings.Username,
 				_smtpSettings.Password,
-				i_lMessageToSend.CCReceivers,
-				i_lMessageToSend.Subject,
-				i_lMessageToSend.Body,
-				i_lMessageToSend.MessageBodyType.Code=="html",
-				i_lMessageToSend.Sender,
-				i_lMessageToSend.Receivers,
+				i_messageToSend.CCReceivers,
+				i_messageToSend.Subject,
+				i_messageToSend.Body,
+				i_messageToSend.MessageBodyType.Code=="html",
+				i_messageToSend.Sender,
+				i_messageToSend.Receivers,
 				null,
 				null,
-				i_lMessageToSend.BCCReceivers,
-				out l_strErrorDesccription);
+				i_messageToSend.BCCReceivers,
+				out l_strErrorDescription);
 			if (l_bSuccess == false)
 			{
 				// Wraps the returned text so ProcessMessages can store it as "ERROR: " plus the
 				// exception text.
-				throw new MessageDispatcherWorkerException(l_strErrorDesccription,null);
+				throw new MessageDispatcherWorkerException(l_strErrorDescription,null);
 			}
 		}
 
-		private	void	SendSms(Message l_messageToSend)
+		private	void	SendSms(Message i_messageToSend)
 		{
 			throw new MessageDispatcherWorkerException("Sending SMS is not implemented",null);
 		}
