@@ -3,8 +3,8 @@ using System;
 namespace MessageDispatcherWorker
 {
 	/// <summary>
-	/// Thrown by the send methods to mark a failed delivery; ProcessMessages catches only this type
-	/// to count failures and retry.
+	/// Thrown by the send methods to mark a failed delivery; ProcessMessages catches it, as any
+	/// other exception, to count failures and retry.
 	/// </summary>
 	public class MessageDispatcherWorkerException:Exception
 	{
